@@ -110,8 +110,11 @@ public class Juego
 		}
 	}
 
+	// Los objetos en juego con esa etiqueta: no los prefabs de abajo.
+	public static GameObject[] EnJuego (string tag) => GameObject.FindGameObjectsWithTag (tag).Where (o => o.transform.position.y > -100).ToArray ();
+
 	public string Nivel () => string.Join ("\n", new[] { "plataforma", "F", "H", "L", "T", "V", "A", "I", "O", "Pick Up", "bandera" }
-		.SelectMany (GameObject.FindGameObjectsWithTag).Where (o => o.transform.position.y > -100).Select (o => o.tag + " " + o.transform.position));
+		.SelectMany (EnJuego).Select (o => o.tag + " " + o.transform.position));
 
 	// Una línea de pantalla; el sonido es el que sonó desde la anterior.
 	public string Pantalla ()

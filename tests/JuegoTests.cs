@@ -11,26 +11,25 @@ public class JuegoTests
 
 	void Frames (int n) => juego.Orden (n.ToString ());
 	void Pantalla (string fin) => Assert.EndsWith (fin, juego.Pantalla ());
-	static GameObject[] EnJuego (string tag) => GameObject.FindGameObjectsWithTag (tag).Where (o => o.transform.position.y > -100).ToArray ();
 
 	void Toca (string tag)
 	{
-		rb.position = EnJuego (tag).Single ().transform.position;
+		rb.position = Juego.EnJuego (tag).Single ().transform.position;
 		Frames (1);
-		Assert.Empty (EnJuego (tag));
+		Assert.Empty (Juego.EnJuego (tag));
 	}
 
 	[Fact]
 	public void LevelRaisesPlatformsLettersAndFlag ()
 	{
 		Frames (1);
-		var plataformas = EnJuego ("plataforma").Select (o => o.transform.position).ToList ();
+		var plataformas = Juego.EnJuego ("plataforma").Select (o => o.transform.position).ToList ();
 		Assert.Equal (new[] { 17, 29.8, 42.6, 55.4, 68.2, 81 }, plataformas.Select (p => System.Math.Round (p.y, 1)).Distinct ());
 		Assert.All (plataformas.Where (p => p.y < 80), p => Assert.InRange (p.z, 17, 52));
 		Assert.Contains (new Vector3 (7, 81, 30), plataformas);
-		var f = EnJuego ("F").Single ().transform.position;
+		var f = Juego.EnJuego ("F").Single ().transform.position;
 		Assert.Contains (plataformas, p => p.y == 17 && p.z == f.z && f.y == 24.5f);
-		Assert.Equal (new Vector3 (2, 81.34f, 30), EnJuego ("bandera").Single ().transform.position);
+		Assert.Equal (new Vector3 (2, 81.34f, 30), Juego.EnJuego ("bandera").Single ().transform.position);
 	}
 
 	[Fact]
@@ -67,7 +66,7 @@ public class JuegoTests
 	public void JumpingUpThroughAPlatformLeavesThePlayerStandingOnIt ()
 	{
 		Frames (1);
-		var plataformas = EnJuego ("plataforma").Where (o => o.transform.position.y == 17).Select (o => o.GetComponent<Collider> ()).ToList ();
+		var plataformas = Juego.EnJuego ("plataforma").Where (o => o.transform.position.y == 17).Select (o => o.GetComponent<Collider> ()).ToList ();
 		plataformas.ForEach (c => c.isTrigger = false);
 		rb.position = new Vector3 (10.3f, 7, plataformas [0].transform.position.z);
 		for (int i = 0; i < 500 && !(rb.position.y > 19 && !plataformas [0].isTrigger); i++) {
@@ -167,12 +166,12 @@ public class JuegoTests
 	public void LettersTurnAndPulseAndPickUpTurns ()
 	{
 		Frames (1);
-		var letra = EnJuego ("F").Single ().transform;
+		var letra = Juego.EnJuego ("F").Single ().transform;
 		Frames (39);
 		Assert.Equal (1.1f, letra.localScale.x, 3);
 		Frames (40);
 		Assert.Equal (1, letra.localScale.x, 3);
 		Assert.Equal (-45 * 79 * 0.02f, letra.rotation.eulerAngles.y, 2);
-		Assert.Equal (45 * 80 * 0.02f, EnJuego ("Pick Up").Single ().transform.rotation.eulerAngles.z, 2);
+		Assert.Equal (45 * 80 * 0.02f, Juego.EnJuego ("Pick Up").Single ().transform.rotation.eulerAngles.z, 2);
 	}
 }
